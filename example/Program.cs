@@ -69,6 +69,9 @@ public static class Game
 			case "show":
 				Show(Path(args[0]), 0);
 				return;
+			case "car":
+				ShowCar();
+				return;
 			case "click":
 				Deliver(Path(args[0]), "OnMouseDown", "OnMouseUp", "OnClick");
 				break;
@@ -249,6 +252,16 @@ public static class Game
 		foreach (dfControl child in control.Controls)
 		{
 			Show(child, depth + 1);
+		}
+	}
+
+	// What the screen shows of the showcase car: its body colour and damage.
+	private static void ShowCar()
+	{
+		foreach (MeshRenderer body in EngineHost.AllComponents().OfType<MeshRenderer>().Where(r => r.transform.root.name.EndsWith("(Clone)")))
+		{
+			Material paint = body.materials.First();
+			Console.WriteLine(body.transform.root.name + ": colour " + paint.GetColor("_Color") + ", damage " + paint.GetFloat("_Damage"));
 		}
 	}
 

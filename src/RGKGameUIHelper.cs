@@ -685,6 +685,7 @@ public class RGKGameUIHelper : RGKGameUISettingsBase
 					if (oThisDate < DateTime.Now)
 					{
 						AndroidRateUsPopUp popup = AndroidRateUsPopUp.Create(APPDEF.RATETITLE, APPDEF.RATETEXT, APPDEF.RATEURL);
+						popup.ActionComplete += OnRatePopUpClose;
 					}
 					else
 					{
@@ -707,6 +708,7 @@ public class RGKGameUIHelper : RGKGameUISettingsBase
 						if (oThisDate < DateTime.Now)
 						{
 							AndroidRateUsPopUp popup = AndroidRateUsPopUp.Create(APPDEF.PURCHASETITLE, APPDEF.PURCHASETEXT, string.Empty, "Purchase Now!", "Later", "No, thanks");
+							popup.ActionComplete += OnPurchasePopUpClose;
 						}
 					}
 				}
@@ -2031,6 +2033,7 @@ public class RGKGameUIHelper : RGKGameUISettingsBase
 
 		oCarPaintPanel.Opacity = 0;
 		oCarPaintPanel.IsVisible = true;
+		PopulateColorsForCar(GameDataItems.RGKGameData.PlayerProgress.PlayerCar);
 
 		PlayAnimation(oCarPaintPanel, "Show", true);
 	}
@@ -2067,6 +2070,7 @@ public class RGKGameUIHelper : RGKGameUISettingsBase
 	/// <param name="value">Value.</param>
 	public void OnSelectedPaintChaned(System.Object sender, int value)
 	{
+		ChangeCarColor(ConvertColor(GameDataItems.RGKGameData.Cars[GameDataItems.RGKGameData.PlayerProgress.PlayerCar].CarColors[value].Color));
 	}
 
 	/// <summary>
@@ -2075,6 +2079,7 @@ public class RGKGameUIHelper : RGKGameUISettingsBase
 	/// <param name="ShaderColor">Shader color.</param>
 	public void ChangeCarColor(Color ShaderColor)
     {
+		ChangeCarColor(showcaseCar.transform, ShaderColor);
     }
 
 	/// <summary>
