@@ -248,7 +248,9 @@ public static class Game
 	public static void Show(dfControl control, int depth)
 	{
 		string text = Text(control);
-		Console.WriteLine(new string(' ', depth * 2) + control.name + (control.IsVisible ? "" : " (hidden)") + (string.IsNullOrEmpty(text) ? "" : ": " + text));
+		TouchSlidePanel slide = control.GetComponent<TouchSlidePanel>();
+		Console.WriteLine(new string(' ', depth * 2) + control.name + (control.IsVisible ? "" : " (hidden)") + (string.IsNullOrEmpty(text) ? "" : ": " + text) +
+		                  (slide != null ? " (centred item: " + slide.activeItem + ")" : ""));
 		foreach (dfControl child in control.Controls)
 		{
 			Show(child, depth + 1);
