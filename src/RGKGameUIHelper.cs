@@ -601,18 +601,18 @@ public class RGKGameUIHelper : RGKGameUISettingsBase
 		{
 		case AndroidDialogResult.RATED:
 			GameDataItems.RGKGameData.AppSettings.PurchaseStatusEnum = GameDataItems.eNextStatusEnum.Later;
-			GameDataItems.RGKGameData.AppSettings.NextRateAsk = DateTime.Now.AddMonths(2).ToString();
+			GameDataItems.RGKGameData.AppSettings.NextPurchaseAsk = DateTime.Now.AddMonths(2).ToString();
 			//action!
 			SetupStore();
 			break;
 		case AndroidDialogResult.REMIND:
 			//LET ME 
 			GameDataItems.RGKGameData.AppSettings.PurchaseStatusEnum = GameDataItems.eNextStatusEnum.Later;
-			GameDataItems.RGKGameData.AppSettings.NextRateAsk = DateTime.Now.AddDays(3).ToString();
+			GameDataItems.RGKGameData.AppSettings.NextPurchaseAsk = DateTime.Now.AddDays(3).ToString();
 			break;
 		case AndroidDialogResult.DECLINED:
 			GameDataItems.RGKGameData.AppSettings.PurchaseStatusEnum = GameDataItems.eNextStatusEnum.Declined;
-			GameDataItems.RGKGameData.AppSettings.NextRateAsk = DateTime.Now.AddMonths(1).ToString();
+			GameDataItems.RGKGameData.AppSettings.NextPurchaseAsk = DateTime.Now.AddMonths(1).ToString();
 			break;
 		}
 		GameDataItems.RGKGameData.SaveAppSettingsData();

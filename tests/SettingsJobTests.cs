@@ -123,9 +123,10 @@ public class SettingsJobTests : MenuTest
 
 		Start();
 		Assert.Contains("[dialog] Dont Like Ads?", Output);
-		Run("AndroidRateUsPopUp.Press DECLINED");
+		Run("AndroidRateUsPopUp.Press REMIND");
 		Start();
-		Assert.Equal(eNextStatusEnum.Declined, RGKGameData.AppSettings.PurchaseStatusEnum);
+		Assert.Equal(eNextStatusEnum.Later, RGKGameData.AppSettings.PurchaseStatusEnum);
+		Assert.Equal(2, Output.Split("Dont Like Ads?").Length);
 	}
 
 	[Fact]
