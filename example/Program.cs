@@ -34,7 +34,6 @@ public static class Game
 	public static void Start(string saveFolder)
 	{
 		EngineHost.Reset();
-		AndroidInAppPurchaseManager.ClearListeners();
 		Application.persistentDataPath = System.IO.Path.GetFullPath(saveFolder);
 		shownBox = string.Empty;
 		MenuScenes.Register();

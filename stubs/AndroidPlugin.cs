@@ -167,7 +167,6 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 public enum GADBannerSize
 {
 	BANNER,
-	SMART_BANNER,
 }
 
 public class GoogleMobileAdBanner

@@ -385,11 +385,6 @@ public class dfKeyEventArgs
 	public dfControl Source { get; private set; }
 	public KeyCode KeyCode { get; private set; }
 	public bool Used { get; private set; }
-
-	public void Use()
-	{
-		Used = true;
-	}
 }
 
 public static class dfGameObjectExtensions

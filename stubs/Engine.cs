@@ -9,7 +9,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
-[assembly: InternalsVisibleTo("Example")]
 [assembly: InternalsVisibleTo("Tests")]
 
 namespace UnityEngine
@@ -133,11 +132,6 @@ namespace UnityEngine
 		public GameObject gameObject
 		{
 			get { return this; }
-		}
-
-		public bool activeSelf
-		{
-			get { return active; }
 		}
 
 		public bool activeInHierarchy
@@ -298,16 +292,6 @@ namespace UnityEngine
 		{
 			get { return localRotation; }
 			set { localRotation = value; }
-		}
-
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
 		}
 
 		public IEnumerator GetEnumerator()
@@ -479,9 +463,11 @@ namespace UnityEngine
 			builders[name] = builder;
 		}
 
-		// Destroys every object, kept ones too, and forgets the scenes: a new start of the program.
+		// Destroys every object, kept ones too, and forgets the scenes and the plugin's listeners:
+		// a new start of the program.
 		public static void Reset()
 		{
+			AndroidInAppPurchaseManager.ClearListeners();
 			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList())
 			{
 				DestroyNow(go);

@@ -181,12 +181,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
-		Return,
-		Escape,
-		Space,
-		UpArrow,
-		DownArrow,
 		RightArrow,
 		LeftArrow,
 		Home,
@@ -195,15 +189,8 @@ namespace UnityEngine
 
 	public enum TextAnchor
 	{
-		UpperLeft,
 		UpperCenter,
-		UpperRight,
-		MiddleLeft,
-		MiddleCenter,
-		MiddleRight,
-		LowerLeft,
 		LowerCenter,
-		LowerRight,
 	}
 
 	public class Shader
