@@ -16,8 +16,14 @@ public static class Game
 	public static void Main(string[] args)
 	{
 		Start(args.Length > 0 ? args[0] : "save");
+		Play(Console.In);
+	}
+
+	// Runs the typed commands until "quit", the end of the input, or the game's own Quit.
+	public static void Play(System.IO.TextReader input)
+	{
 		string line;
-		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+		while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null && line.Trim() != "quit")
 		{
 			try
 			{
@@ -63,29 +69,37 @@ public static class Game
 			return;
 		}
 		string[] args = words.Skip(1).ToArray();
-		switch (words[0])
+		// As on the engine, a script's error is logged and the frames go on.
+		try
 		{
-			case "show":
-				Show(Path(args[0]), 0);
-				return;
-			case "car":
-				ShowCar();
-				return;
-			case "click":
-				Deliver(Path(args[0]), "OnMouseDown", "OnMouseUp", "OnClick");
-				break;
-			case "key":
-				Deliver(Path(args[0]), new dfKeyEventArgs(Path(args[0]), (KeyCode)Enum.Parse(typeof(KeyCode), args[1], true)), "OnKeyDown");
-				break;
-			case "wheel":
-				Deliver(Path(args[0]), "OnMouseWheel", float.Parse(args[1], CultureInfo.InvariantCulture));
-				break;
-			case "swipe":
-				Swipe(Path(args[0]), float.Parse(args[1], CultureInfo.InvariantCulture));
-				break;
-			default:
-				Call(words[0], args);
-				break;
+			switch (words[0])
+			{
+				case "show":
+					Show(Path(args[0]), 0);
+					return;
+				case "car":
+					ShowCar();
+					return;
+				case "click":
+					Deliver(Path(args[0]), "OnMouseDown", "OnMouseUp", "OnClick");
+					break;
+				case "key":
+					Deliver(Path(args[0]), new dfKeyEventArgs(Path(args[0]), (KeyCode)Enum.Parse(typeof(KeyCode), args[1], true)), "OnKeyDown");
+					break;
+				case "wheel":
+					Deliver(Path(args[0]), "OnMouseWheel", float.Parse(args[1], CultureInfo.InvariantCulture));
+					break;
+				case "swipe":
+					Swipe(Path(args[0]), float.Parse(args[1], CultureInfo.InvariantCulture));
+					break;
+				default:
+					Call(words[0], args);
+					break;
+			}
+		}
+		catch (TargetInvocationException e)
+		{
+			Console.WriteLine("error: " + e.InnerException.Message);
 		}
 		Run(SecondsPerCommand);
 	}

@@ -2158,6 +2158,7 @@ public class RGKGameUIHelper : RGKGameUISettingsBase
 		SoundManager.PlaySFX("btn_repair");
 		carRepairStep = (selectedPayerCarPurchaseData.CarDamage / (playerCarDataRepairCost / 50f));
 		m_moneyOnButton = playerCarDataRepairCost;
+		GameDataItems.RGKGameData.PlayerProgress.PlayerMoney -= playerCarDataRepairCost;
 
 		RepairWithAnimation(playerCarDataRepairCost);
 	}

@@ -331,9 +331,11 @@ namespace UnityEngine
 			Debug.Log("Application.OpenURL: " + url);
 		}
 
+		// Asks the host to end the program after this frame's work.
 		public static void Quit()
 		{
 			Debug.Log("Application.Quit");
+			EngineHost.QuitRequested = true;
 		}
 	}
 
@@ -457,6 +459,9 @@ namespace UnityEngine
 		// Exceptions thrown by scripts during frames, logged as the engine logs them.
 		public static readonly List<Exception> Errors = new List<Exception>();
 
+		// Set by Application.Quit: the host ends the program.
+		public static bool QuitRequested { get; internal set; }
+
 		public static void AddScene(string name, Action builder)
 		{
 			sceneNames.Add(name);
@@ -478,6 +483,7 @@ namespace UnityEngine
 			sceneNames.Clear();
 			builders.Clear();
 			Errors.Clear();
+			QuitRequested = false;
 			pendingScene = null;
 			Time.time = 0;
 		}

@@ -143,6 +143,7 @@ public class CarJobTests : MenuTest
 		Assert.Equal(0, ShowcaseBody("Car1").GetFloat("_Damage"));
 		Start();
 		Assert.Equal(0, RGKGameData.PlayerProgress.PlayerPurchasedCars.Single().CarDamage);
+		Assert.Equal(99000, RGKGameData.PlayerProgress.PlayerMoney);
 	}
 
 	[Fact]
@@ -159,5 +160,18 @@ public class CarJobTests : MenuTest
 		Start();
 		Assert.Equal("30,60,200", RGKGameData.PlayerProgress.PlayerPurchasedCars.Single().CarColor);
 		Assert.Equal("30,60,200", RGKGameData.PlayerProgress.PlayerCarColor);
+	}
+
+	[Fact]
+	public void AScriptErrorDuringACommandIsShownAndTheFramesStillRun()
+	{
+		Start(Owner(), 1, 2);
+		Run("OnShowPainOptionClick", "key pnlTouchSlide-Colors End", "key pnlTouchSlide-Colors RightArrow");
+
+		Assert.Contains("error: Index was out of range", Output);
+		Assert.Equal(2, Control("pnlTouchSlide-Colors").GetComponent<TouchSlidePanel>().activeItem);
+		Run("ApplyPaintToCar");
+		Start();
+		Assert.Equal("240,240,240", RGKGameData.PlayerProgress.PlayerCarColor);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using GameDataItems;
 using UnityEngine;
 using Xunit;
@@ -190,11 +191,14 @@ public class SettingsJobTests : MenuTest
 	public void QuitAfterConfirmingAndLinksOpenTheirAddresses()
 	{
 		Start(Owner(), 1, 2);
-		Run("OnQuitButtonClicked");
+		Game.Play(new StringReader("OnQuitButtonClicked\nbtnMessageBoxNoClick\nOnMoreGamesButtonClicked\nInstagramClick"));
 		Assert.DoesNotContain("Application.Quit", Output);
-		Run("btnMessageBoxYesClick", "OnMoreGamesButtonClicked", "InstagramClick");
+		Assert.False(EngineHost.QuitRequested);
+		Game.Play(new StringReader("OnQuitButtonClicked\nbtnMessageBoxYesClick\nPlayerMoney"));
 
 		Assert.Contains("Application.Quit", Output);
+		Assert.True(EngineHost.QuitRequested);
+		Assert.DoesNotContain("PlayerMoney =", Output);
 		Assert.Contains("Application.OpenURL: market://search?q=pub:ExampleStudio", Output);
 		Assert.Contains("Application.OpenURL: https://www.instagram.com/example_studio/", Output);
 	}
