@@ -2778,7 +2778,7 @@ public class RGKGameUIHelper : RGKGameUISettingsBase
         m_panelBackground.IsVisible = true;
 
         InHouse_level.SetActive(false);
-        InHouse_Main.SetActive(false);
+        InHouse_Main.SetActive(true);
         InHouse_Settings.SetActive(false);
     }
     

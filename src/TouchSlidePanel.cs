@@ -48,6 +48,8 @@ public class TouchSlidePanel : MonoBehaviour
 	{
 		container = GetComponent<dfPanel>();
 		container.Pivot = dfPivotPoint.MiddleCenter;
+		container.ControlAdded -= container_ControlCollectionChanged;
+		container.ControlRemoved -= container_ControlCollectionChanged;
 		container.ControlAdded += container_ControlCollectionChanged;
 		container.ControlRemoved += container_ControlCollectionChanged;
 		controls = new dfList<dfControl>(container.Controls);
@@ -80,7 +82,7 @@ public class TouchSlidePanel : MonoBehaviour
 				lastSelected = activeItem;
 			}
 		}
-		// setSelectedIndex does not clamp, so keys, buttons or the wheel can push activeItem past
+		// activeItem is a public field: a caller's value, or a list that shrank, can leave it past
 		// either end; this clamp pulls it back into 0..Count-1 every frame.
 		int index = Mathf.Max(0, activeItem);
 		index = Mathf.Min(controls.Count - 1, index);
@@ -352,7 +354,9 @@ public class TouchSlidePanel : MonoBehaviour
 
 	private void setSelectedIndex(int value)
 	{
-		// Events fire only on an actual change; repeated calls with the same index are silent.
+		// Keys, buttons, swipes and the wheel step past either end: the index is clamped to
+		// 0..Count-1 first. Events fire only on an actual change; repeated calls are silent.
+		value = Mathf.Max(0, Mathf.Min(controls.Count - 1, value));
 		if (value != activeItem)
 		{
 			activeItem = value;

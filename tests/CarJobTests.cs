@@ -163,15 +163,26 @@ public class CarJobTests : MenuTest
 	}
 
 	[Fact]
-	public void AScriptErrorDuringACommandIsShownAndTheFramesStillRun()
+	public void StepsPastTheLastColourKeepItAndApplySavesIt()
 	{
 		Start(Owner(), 1, 2);
 		Run("OnShowPainOptionClick", "key pnlTouchSlide-Colors End", "key pnlTouchSlide-Colors RightArrow");
 
-		Assert.Contains("error: Index was out of range", Output);
+		Assert.DoesNotContain("error:", Output);
 		Assert.Equal(2, Control("pnlTouchSlide-Colors").GetComponent<TouchSlidePanel>().activeItem);
 		Run("ApplyPaintToCar");
 		Start();
 		Assert.Equal("240,240,240", RGKGameData.PlayerProgress.PlayerCarColor);
+	}
+
+	[Fact]
+	public void AScriptErrorDuringACommandIsShownAndTheFramesStillRun()
+	{
+		Start(Owner(), 1, 2);
+		float time = Time.time;
+		Run("OnSelectedPaintChaned - 3");
+
+		Assert.Contains("error: Index was out of range", Output);
+		Assert.Equal(time + Game.SecondsPerCommand, Time.time, 1);
 	}
 }
