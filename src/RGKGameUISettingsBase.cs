@@ -95,9 +95,9 @@ public abstract class RGKGameUISettingsBase : MonoBehaviour
 	/// </summary>
 	protected void ChangeCarDamage(Transform Root, float Damage)
 	{
-		foreach (MeshRenderer renderr in Root.GetComponentsInChildren<MeshRenderer>())
+		foreach (MeshRenderer oRenderer in Root.GetComponentsInChildren<MeshRenderer>())
 		{
-			foreach (Material m in renderr.materials)
+			foreach (Material m in oRenderer.materials)
 			{
 				if (m.shader.name.Contains("SimBrain/Vehicle/Vehicle Body"))
 				{

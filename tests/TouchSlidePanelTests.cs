@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 22: the touch slide panel as a control, through the options' control choice panel.
+// The touch slide panel as a control, through the options' control choice panel.
 public class TouchSlidePanelTests : MenuTest
 {
 	private const string Panel = "touchSlide-Controls";

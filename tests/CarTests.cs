@@ -5,9 +5,9 @@ using GameDataItems;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 8: boot, a new player's start, the message box, the first car, browsing, buying,
+// Boot, a new player's start, the message box, the first car, browsing, buying,
 // repairing and painting cars.
-public class CarJobTests : MenuTest
+public class CarTests : MenuTest
 {
 	[Fact]
 	public void BootTurnsOnImmersiveModeAndLoadsTheMenu()

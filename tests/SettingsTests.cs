@@ -4,9 +4,9 @@ using GameDataItems;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 to 21: options, the no-ads purchase, the rate and purchase prompts, help, profile,
+// Options, the no-ads purchase, the rate and purchase prompts, help, profile,
 // quit and links, banners, and the animations other screens call.
-public class SettingsJobTests : MenuTest
+public class SettingsTests : MenuTest
 {
 	private static AndroidInAppPurchaseManager Store
 	{

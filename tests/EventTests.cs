@@ -3,9 +3,9 @@ using GameDataItems;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 to 13: series and events, the progress rules at start, choosing and starting a race,
+// Series and events, the progress rules at start, choosing and starting a race,
 // coming back from it, and the back buttons.
-public class EventJobTests : MenuTest
+public class EventTests : MenuTest
 {
 	private const string HarbourRace = "EventListPanel/1-EventPanel-3-101/btnRaceButtton1";
 	private const string QuarryRace = "EventListPanel/1-EventPanel-2-102/btnRaceButtton1";
